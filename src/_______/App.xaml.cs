@@ -14,6 +14,7 @@ namespace 画像認識テスト
         /// </summary>
         private void Application_Startup(object sender, StartupEventArgs e)
         {
+            Config.LoadConfig();
             var window = new MainWindow();
 
             var wid = SystemParameters.PrimaryScreenWidth;

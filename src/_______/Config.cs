@@ -1,3 +1,4 @@
+using System.IO;
 using System.Text;
 
 namespace 画像認識テスト
@@ -12,13 +13,12 @@ namespace 画像認識テスト
             public static int posx = 300;
             public static int posy = 50;
 
-            /// <summary>
-            /// Writes only the section header, not posx or posy.
-            /// </summary>
             public override string ToString()
             {
                 var sb = new StringBuilder();
                 sb.AppendLine("[OverlayOCRConfig]");
+                sb.AppendLine("posx=" + posx);
+                sb.AppendLine("posy=" + posy);
                 return sb.ToString();
             }
         }
@@ -32,6 +32,8 @@ namespace 画像認識テスト
             {
                 var sb = new StringBuilder();
                 sb.AppendLine("[OverlayEXPConfig]");
+                sb.AppendLine("posx=" + posx);
+                sb.AppendLine("posy=" + posy);
                 return sb.ToString();
             }
         }
@@ -42,14 +44,38 @@ namespace 画像認識テスト
         /// </summary>
         private const string ConfigFilePath = @".\config.dat";
 
+        /// <summary>
+        /// Reads the places back; a missing file or key leaves the place as it is.
+        /// </summary>
         public static void LoadConfig()
         {
+            if (!File.Exists(ConfigFilePath)) return;
 
+            string section = "";
+            foreach (var line in File.ReadAllLines(ConfigFilePath))
+            {
+                var pair = line.Split('=');
+                int value;
+                if (line.StartsWith("["))
+                {
+                    section = line.Trim();
+                }
+                else if (pair.Length == 2 && int.TryParse(pair[1], out value))
+                {
+                    switch (section + pair[0].Trim())
+                    {
+                        case "[OverlayOCRConfig]posx": OverlayOCRConfig.posx = value; break;
+                        case "[OverlayOCRConfig]posy": OverlayOCRConfig.posy = value; break;
+                        case "[OverlayEXPConfig]posx": OverlayEXPConfig.posx = value; break;
+                        case "[OverlayEXPConfig]posy": OverlayEXPConfig.posy = value; break;
+                    }
+                }
+            }
         }
 
         public static void SaveConfig()
         {
-
+            File.WriteAllText(ConfigFilePath, new OverlayOCRConfig().ToString() + new OverlayEXPConfig().ToString());
         }
     }
 }

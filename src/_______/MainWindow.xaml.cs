@@ -623,6 +623,7 @@ namespace 画像認識テスト
             _OverlayExpInfo.ShowDialog();
             Config.OverlayEXPConfig.posx = _OverlayExpInfo.Location.X;
             Config.OverlayEXPConfig.posy = _OverlayExpInfo.Location.Y;
+            Config.SaveConfig();
             _OverlayExpInfo.dispose();
             _OverlayExpInfo = null;
             _OverlayExpInfo = new OverlayExpInfo(true);
@@ -642,6 +643,7 @@ namespace 画像認識テスト
             _OverlayOCR.ShowDialog();
             Config.OverlayOCRConfig.posx = _OverlayOCR.Location.X;
             Config.OverlayOCRConfig.posy = _OverlayOCR.Location.Y;
+            Config.SaveConfig();
             _OverlayOCR.dispose();
             _OverlayOCR = null;
             _OverlayOCR = new OverlayOCR(true);
