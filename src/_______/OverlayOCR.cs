@@ -21,8 +21,11 @@ namespace 画像認識テスト
 
         public void SetMessage(string message, bool error)
         {
-            OnFormThread(() => _Label.Text = message);
-            SetError(error);
+            OnFormThread(() =>
+            {
+                _Label.Text = message;
+                SetError(error);
+            });
         }
     }
 }
