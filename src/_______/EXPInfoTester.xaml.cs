@@ -64,7 +64,12 @@ namespace 画像認識テスト
         private void Send_Click(object sender, RoutedEventArgs e)
         {
             if(_RoundFin && _expinfo != null)
-            RoudTask = Task.Factory.StartNew(() => roud());
+            {
+                // The flag is cleared here, so a second Send finds the loop running. A new loop
+                // starts once the previous one has ended.
+                _RoundFin = false;
+                RoudTask = (RoudTask ?? Task.CompletedTask).ContinueWith(_ => roud());
+            }
         }
 
         /// <summary>
@@ -74,7 +79,6 @@ namespace 画像認識テスト
         public void roud()
         {
             var rand = new Random();
-            _RoundFin = false;
             _CalcTime.Restart();
             while (!_RoundFin)
             {
@@ -117,7 +121,8 @@ namespace 画像認識テスト
                 catch (Exception)
                 {
                 }
-                System.Threading.Thread.Sleep(timer);
+                // A negative Delay counts as 0.
+                System.Threading.Thread.Sleep(Math.Max(timer, 0));
             }
             _CalcTime.Reset();
         }

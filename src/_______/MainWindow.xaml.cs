@@ -88,6 +88,8 @@ namespace 画像認識テスト
         private int _DefTimer;
 
         private bool _RoundFin;
+        private Task _RoudTask;
+        private readonly object _RoundLock = new object();
 
         public MainWindow()
         {
@@ -106,7 +108,7 @@ namespace 画像認識テスト
 
             // The capture loop starts as soon as the window is constructed, without pressing
             // Start.
-            Task.Factory.StartNew(() => {
+            _RoudTask = Task.Factory.StartNew(() => {
                 roud();
             });
         }
@@ -127,9 +129,10 @@ namespace 画像認識テスト
                 if (e.Data.GetDataPresent(DataFormats.FileDrop))
                 {
                     var files = (string[])e.Data.GetData(DataFormats.FileDrop);
-                    // Only the first dropped file is used.
+                    // Only the first dropped file is used. It is read off the UI thread, between two
+                    // capture rounds.
                     target = files[0];
-                    readTargetImage(target);
+                    Task.Factory.StartNew(() => readTargetImage(target));
                 }
             };
         }
@@ -150,21 +153,39 @@ namespace 画像認識テスト
         /// <summary>
         /// The delay comes before each capture. _Timer changes between rounds: _DefTimer after
         /// success, and 2000 or 100 ms after a failure. The loop only checks _RoundFin after a
-        /// sleep and capture finish.
+        /// sleep and capture finish. A round that throws shows the error in the OCR overlay.
         /// </summary>
         public void roud()
         {
             while (!_RoundFin)
             {
                 Thread.Sleep(_Timer);
-                scrennShot();
+                try
+                {
+                    lock (_RoundLock) { scrennShot(); }
+                }
+                catch (Exception e)
+                {
+                    _OverlayOCR.SetMessage(e.Message, true);
+                }
             }
         }
 
         public void readTargetImage(string imagePath)
         {
-            _srcMat = Cv2.ImRead(imagePath, ImreadModes.Color);
-            Solve();
+            lock (_RoundLock)
+            {
+                try
+                {
+                    // A file that is not an image reads as an empty mat, which Solve cannot convert.
+                    _srcMat = Cv2.ImRead(imagePath, ImreadModes.Color);
+                    Solve();
+                }
+                catch (Exception e)
+                {
+                    _OverlayOCR.SetMessage(e.Message, true);
+                }
+            }
         }
 
         public void Solve()
@@ -189,6 +210,8 @@ namespace 画像認識テスト
             // The mask keeps pixels with HSV value at most 70, so dark regions such as the panel
             // background become white.
             Cv2.InRange(hsvMat, lowerYellow, upperYellow, srcMat);
+            clone.Dispose();
+            hsvMat.Dispose();
 
             var rect = new OpenCvSharp.Rect(0, 0, srcMat.Width, srcMat.Height);
             // A 20 px black frame blanks the mask edge, so regions touching the image border get a
@@ -197,6 +220,7 @@ namespace 画像認識テスト
 
             setTargetImage(2, srcMat);
 
+            _thresholdMat?.Dispose();
             _thresholdMat = srcMat;
             ocr(srcMat);
         }
@@ -249,6 +273,7 @@ namespace 画像認識テスト
                 Cv2.Rectangle(_srcMat, rectBounds, color: OpenCvSharp.Scalar.Red, thickness: 4);
             }
 
+            matOrg.Dispose();
             setTargetImage(1,_srcMat);
 
             // The largest candidates are read first, and the first successful read ends the
@@ -330,6 +355,8 @@ namespace 画像認識テスト
             Cv2.BitwiseNot(inRangMat, inRangMat);
 
             resultMat.CopyTo(tempTartetMat = new Mat(), inRangMat);
+            drawedMat.Dispose();
+            inRangMat.Dispose();
 
             setTargetImage(3, resultMat);
             
@@ -373,10 +400,14 @@ namespace 画像認識テスト
             using (TesseractEngine engine = new TesseractEngine(_OCRLangPath, _OCRLangStr))
             {
                 engine.SetVariable("tessedit_char_whitelist", ".1234567890%/");
-                var pix = PixConverter.ToPix(BitmapConverter.ToBitmap(binTempMat));
-                Tesseract.Page page = engine.Process(pix);
-                temp.AddRange(page.GetText().Split('\n').Where(__ => __.Trim().Length > 0).ToArray());
+                using (var bitmap = BitmapConverter.ToBitmap(binTempMat))
+                using (var pix = PixConverter.ToPix(bitmap))
+                using (Tesseract.Page page = engine.Process(pix))
+                {
+                    temp.AddRange(page.GetText().Split('\n').Where(__ => __.Trim().Length > 0).ToArray());
+                }
             }
+            binTempMat.Dispose();
 
             stopwatch.Stop();
 
@@ -424,7 +455,7 @@ namespace 画像認識テスト
             {
                 return;
             }
-            mat.ToBitmapSource();
+            control.Dispatcher.Invoke(() => control.Source = mat.ToBitmapSource());
         }
 
         public void setTargetImage(int i, Mat mat = null)
@@ -525,11 +556,10 @@ namespace 画像認識テスト
 
             if (_RoundFin)
             {
-                // This pause gives the previous loop time to see _RoundFin before a second loop is
-                // started.
-                System.Threading.Thread.Sleep(1000);
+                // The new loop starts once the previous one has ended. A previous loop still in its
+                // round sees _RoundFin false again and goes on instead.
                 _RoundFin = false;
-                Task.Factory.StartNew(() => {
+                _RoudTask = _RoudTask.ContinueWith(_ => {
                     roud();
                 });
             }
@@ -559,10 +589,16 @@ namespace 画像認識テスト
                 rect = new System.Drawing.Rectangle(screenShotRect.X - margin, screenShotRect.Y - margin, screenShotRect.Width+ (margin*2), screenShotRect.Height+ (margin * 2));
             }
 
-            var bitmap = new System.Drawing.Bitmap(rect.Width, rect.Height);
-            System.Drawing.Graphics.FromImage(bitmap).CopyFromScreen(new System.Drawing.Point(rect.X, rect.Y), new System.Drawing.Point(0, 0), rect.Size);
-            // The captured bitmap has four channels, and the pipeline expects three-channel BGR.
-            Cv2.CvtColor(BitmapConverter.ToMat(bitmap), _srcMat, ColorConversionCodes.BGRA2BGR);
+            using (var bitmap = new System.Drawing.Bitmap(rect.Width, rect.Height))
+            using (var graphics = System.Drawing.Graphics.FromImage(bitmap))
+            {
+                graphics.CopyFromScreen(new System.Drawing.Point(rect.X, rect.Y), new System.Drawing.Point(0, 0), rect.Size);
+                // The captured bitmap has four channels, and the pipeline expects three-channel BGR.
+                using (var bitmapMat = BitmapConverter.ToMat(bitmap))
+                {
+                    Cv2.CvtColor(bitmapMat, _srcMat, ColorConversionCodes.BGRA2BGR);
+                }
+            }
 
             if (_ScreenShotRect.Left >= 0)
             {
