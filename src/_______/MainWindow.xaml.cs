@@ -130,9 +130,9 @@ namespace 画像認識テスト
                 {
                     var files = (string[])e.Data.GetData(DataFormats.FileDrop);
                     // Only the first dropped file is used. It is read off the UI thread, between two
-                    // capture rounds.
+                    // capture rounds; a file that is not an image reads as an empty mat and fails.
                     target = files[0];
-                    Task.Factory.StartNew(() => readTargetImage(target));
+                    Task.Factory.StartNew(() => InRound(() => readTargetImage(target)));
                 }
             };
         }
@@ -160,32 +160,29 @@ namespace 画像認識テスト
             while (!_RoundFin)
             {
                 Thread.Sleep(_Timer);
-                try
-                {
-                    lock (_RoundLock) { scrennShot(); }
-                }
-                catch (Exception e)
-                {
-                    _OverlayOCR.SetMessage(e.Message, true);
-                }
+                InRound(scrennShot);
+            }
+        }
+
+        /// <summary>
+        /// Runs one round at a time on the shared mats; a failure is shown in the OCR overlay.
+        /// </summary>
+        private void InRound(Action round)
+        {
+            try
+            {
+                lock (_RoundLock) { round(); }
+            }
+            catch (Exception e)
+            {
+                _OverlayOCR.SetMessage(e.Message, true);
             }
         }
 
         public void readTargetImage(string imagePath)
         {
-            lock (_RoundLock)
-            {
-                try
-                {
-                    // A file that is not an image reads as an empty mat, which Solve cannot convert.
-                    _srcMat = Cv2.ImRead(imagePath, ImreadModes.Color);
-                    Solve();
-                }
-                catch (Exception e)
-                {
-                    _OverlayOCR.SetMessage(e.Message, true);
-                }
-            }
+            _srcMat = Cv2.ImRead(imagePath, ImreadModes.Color);
+            Solve();
         }
 
         public void Solve()
