@@ -193,8 +193,8 @@ namespace 画像認識テスト
             _srcMat.CopyTo(clone, srcMat);
 
             double threth = 70;
-            var lowerYellow = new Scalar(0, 0, 0); // [0-180, 0-255, 0-255] の場合
-            var upperYellow = new Scalar(180, 255, threth);
+            var lowerDark = new Scalar(0, 0, 0); // [0-180, 0-255, 0-255] の場合
+            var upperDark = new Scalar(180, 255, threth);
 
             int blurSize = 13;
             // Blur is applied only while no panel is locked.
@@ -206,7 +206,7 @@ namespace 画像認識テスト
 
             // The mask keeps pixels with HSV value at most 70, so dark regions such as the panel
             // background become white.
-            Cv2.InRange(hsvMat, lowerYellow, upperYellow, srcMat);
+            Cv2.InRange(hsvMat, lowerDark, upperDark, srcMat);
             clone.Dispose();
             hsvMat.Dispose();
 
@@ -245,12 +245,12 @@ namespace 画像認識テスト
                     continue;
                 }
 
-                double card_len = Cv2.ArcLength(contour, true);
+                double contour_len = Cv2.ArcLength(contour, true);
                 // The large epsilon (22% of the perimeter) reduces the outline to a few points, so
                 // the bounding box follows the coarse panel shape.
-                Point[] card_approx = Cv2.ApproxPolyDP(contour, 0.22 * card_len, true);
+                Point[] contour_approx = Cv2.ApproxPolyDP(contour, 0.22 * contour_len, true);
 
-                var bound = Cv2.BoundingRect(card_approx);
+                var bound = Cv2.BoundingRect(contour_approx);
                 var rectBounds = new Rect(bound.TopLeft, new Size(bound.Width, bound.Height));
 
                 
@@ -275,9 +275,9 @@ namespace 画像認識テスト
 
             // The largest candidates are read first, and the first successful read ends the
             // search.
-            foreach (var mief in matInfos.OrderByDescending(__=>__.mat.Height* __.mat.Width))
+            foreach (var matInfo in matInfos.OrderByDescending(__=>__.mat.Height* __.mat.Width))
             {
-                OCRReslt ocrReslt = Ocr2(mief.mat);
+                OCRReslt ocrReslt = Ocr2(matInfo.mat);
 
                 if (ocrReslt != null)
                 {
@@ -286,10 +286,10 @@ namespace 画像認識テスト
                         // The rect is stored only on the first match after a full search. It is in
                         // coordinates of the full primary-screen capture, which scrennShot crops
                         // to later.
-                        _ScreenShotRect = mief.rect;
+                        _ScreenShotRect = matInfo.rect;
                     }
 
-                    _PrevMat = mief;
+                    _PrevMat = matInfo;
                     _OverlayOCR.SetOCRResult(ocrReslt);
                     _Timer = _DefTimer;
                     _ErrorCount = 0;
@@ -422,12 +422,12 @@ namespace 画像認識テスト
                     // exactly four lines are checked.
                     if (str.Length % 2 == 1 && str[len / 2] != '/')
                     {
-                        string len1 = str.Substring(0, len / 2);
-                        string len2 = str.Substring(len / 2 + 1, len / 2);
+                        string half1 = str.Substring(0, len / 2);
+                        string half2 = str.Substring(len / 2 + 1, len / 2);
 
-                        if (len1 == len2)
+                        if (half1 == half2)
                         {
-                            temp[i] = string.Format("{0}/{1}", len1, len2);
+                            temp[i] = string.Format("{0}/{1}", half1, half2);
                         }
                     }
                 }
@@ -637,9 +637,9 @@ namespace 画像認識テスト
         {
             Stop_Click(sender, e);
             _OverlayExpInfo.Visible = false;
-            var eXPInfoTester= new EXPInfoTester();
-            eXPInfoTester.Owner = Window.GetWindow(this);
-            eXPInfoTester.ShowDialog();
+            var expInfoTester= new EXPInfoTester();
+            expInfoTester.Owner = Window.GetWindow(this);
+            expInfoTester.ShowDialog();
             _OverlayExpInfo.Visible = true;
         }
 
