@@ -17,11 +17,8 @@ namespace 画像認識テスト
             Config.LoadConfig();
             var window = new MainWindow();
 
-            var wid = SystemParameters.PrimaryScreenWidth;
-            var ww = window.Width;
-
             window.Top = 30;
-            window.Left = wid - ww - 30;
+            window.Left = SystemParameters.PrimaryScreenWidth - window.Width - 30;
             window.ShowDialog();
         }
     }

@@ -121,7 +121,7 @@ namespace 画像認識テスト
             // DragEnter, DragOver, Drop のイベントで制御する。
             control.PreviewDragOver += (s, e) =>
             {
-                e.Effects = e.Data.GetDataPresent(DataFormats.FileDrop) ? DragDropEffects.Copy : e.Effects = DragDropEffects.None;
+                e.Effects = e.Data.GetDataPresent(DataFormats.FileDrop) ? DragDropEffects.Copy : DragDropEffects.None;
                 e.Handled = true; // ここで処理を止める
             };
             control.PreviewDrop += (s, e) =>
@@ -334,14 +334,13 @@ namespace 画像認識テスト
             mat = mat.Clone(rect);
             Cv2.Resize(mat, mat, new OpenCvSharp.Size(mat.Width * scale, mat.Height * scale));
 
-            var resultMat = mat;
             Mat drawedMat = new Mat();
 
             Mat inRangMat = new Mat();
 
             Mat tempTartetMat;
 
-            Cv2.CvtColor(resultMat, drawedMat, ColorConversionCodes.BGR2HSV);
+            Cv2.CvtColor(mat, drawedMat, ColorConversionCodes.BGR2HSV);
 
             Scalar lower = new Scalar(0, 3, 0); // [0-180, 0-255, 0-255] の場合
             Scalar upper = new Scalar(360, 255, 255);
@@ -351,11 +350,11 @@ namespace 画像認識テスト
             // and black. Coloured pixels are zeroed in the copy, so only neutral text reaches OCR.
             Cv2.BitwiseNot(inRangMat, inRangMat);
 
-            resultMat.CopyTo(tempTartetMat = new Mat(), inRangMat);
+            mat.CopyTo(tempTartetMat = new Mat(), inRangMat);
             drawedMat.Dispose();
             inRangMat.Dispose();
 
-            setTargetImage(3, resultMat);
+            setTargetImage(3, mat);
             
             mat.CvtColor(ColorConversionCodes.BGR2GRAY);
 
@@ -401,7 +400,7 @@ namespace 画像認識テスト
                 using (var pix = PixConverter.ToPix(bitmap))
                 using (Tesseract.Page page = engine.Process(pix))
                 {
-                    temp.AddRange(page.GetText().Split('\n').Where(__ => __.Trim().Length > 0).ToArray());
+                    temp.AddRange(page.GetText().Split('\n').Where(__ => __.Trim().Length > 0));
                 }
             }
             binTempMat.Dispose();
@@ -581,9 +580,8 @@ namespace 画像認識テスト
             // (100,200,300,80) becomes a capture of (95,195,310,90).
             if (_ScreenShotRect.Left >= 0)
             {
-                var screenShotRect = _ScreenShotRect;
                 var margin = 5;
-                rect = new System.Drawing.Rectangle(screenShotRect.X - margin, screenShotRect.Y - margin, screenShotRect.Width+ (margin*2), screenShotRect.Height+ (margin * 2));
+                rect = new System.Drawing.Rectangle(_ScreenShotRect.X - margin, _ScreenShotRect.Y - margin, _ScreenShotRect.Width+ (margin*2), _ScreenShotRect.Height+ (margin * 2));
             }
 
             using (var bitmap = new System.Drawing.Bitmap(rect.Width, rect.Height))
