@@ -132,7 +132,7 @@ namespace 画像認識テスト
                     // Only the first dropped file is used. It is read off the UI thread, between two
                     // capture rounds; a file that is not an image reads as an empty mat and fails.
                     target = files[0];
-                    Task.Factory.StartNew(() => InRound(() => readTargetImage(target)));
+                    Task.Factory.StartNew(() => InRound(() => readTargetImage(files[0])));
                 }
             };
         }
